@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class EnterInBus : MonoBehaviour
+{
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.GetComponent<Collider>().tag == "EnterPoint")
+        {
+            // Removes this object 1.1 seconds after it reaches an EnterPoint collider.
+            Destroy(gameObject, 1.1f);
+        }
+    }
+}
