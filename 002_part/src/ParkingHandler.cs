@@ -145,7 +145,6 @@ public class ParkingHandler : MonoBehaviour {
                     }
                 }
             }
-        }
         else if (IsReverse)
         {
             if (BackTrigger.GetComponent<CheckingTrigger>().isTrigger)
@@ -163,14 +162,17 @@ public class ParkingHandler : MonoBehaviour {
                             ParkingImage.transform.parent.gameObject.SetActive(false);
                             ParkingImage.enabled = false;
                             Notification_text.text = "Now take camper trailor to the Forest";
+                            StartCoroutine(Delay_ToDisAbleText());
                         }
                     }
                 }
                 else if (other.gameObject.GetComponent<ParkingTrigger>().FrontTrigger)
                 {
                     Notification_text.text = "Wrong Parking";
+                    StartCoroutine(Delay_ToDisAbleText());
                 }
             }
+        }
         }
     }
     void OnTriggerExit(Collider other)

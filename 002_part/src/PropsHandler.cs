@@ -21,7 +21,7 @@ public class PropsHandler : MonoBehaviour {
 
     public void moveplane()
     {
-
+        npcplane.GetComponent<SWS.splineMove>().enabled = true;
     }
 
     private void OnTriggerEnter(Collider other)

@@ -69,7 +69,7 @@ public class TimeScript : MonoBehaviour
 		}
 		if(TimerVal <= 0)
 		{
-			Stop = false;
+			Stop = true;
 			Gameplay_Script_Handler.gsh.level_fail_dailoug();
 		}
 
