@@ -252,10 +252,10 @@ namespace UnityEngine
             foreach (var o in Tree(g).Where(o => o.activeInHierarchy).ToList())
                 foreach (var c in o.components.ToList())
                     if (on) Wake(c);
-                    else if (c is Behaviour b && b.enabled)
+                    else
                     {
-                        Send(b, "OnDisable");
-                        coroutines.RemoveAll(r => r.owner == b);
+                        if (c is Behaviour b && b.enabled) Send(b, "OnDisable");
+                        coroutines.RemoveAll(r => r.owner == c);
                     }
         }
 
