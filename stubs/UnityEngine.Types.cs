@@ -156,7 +156,7 @@ namespace UnityEngine
     public class Collider : Behaviour { }
     public class BoxCollider : Collider { }
     public class SphereCollider : Collider { }
-    public class MeshRenderer : Behaviour { }
+    public class MeshRenderer : Behaviour { public bool forceRenderingOff; }
 
     /// <summary>A contact handed in by the host: the other object's transform.</summary>
     public class Collision

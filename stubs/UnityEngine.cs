@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's object model: objects, components, messages, coroutines and
 // the frame loop, with Unity's null rules. No physics and no rendering: the host (Host below)
-// runs frames and hands in contacts and visibility through SendMessage.
+// runs frames and hands in contacts through SendMessage and visibility through Host.Seen.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -217,6 +217,13 @@ namespace UnityEngine
                 destroys.Remove(d);
                 DestroyNow(d.target);
             }
+        }
+
+        /// <summary>A camera starts or stops seeing g. As in Unity, a disabled renderer is never seen, so it gets neither message.</summary>
+        public static void Seen(GameObject g, bool seen)
+        {
+            var renderer = g.GetComponent<MeshRenderer>();
+            if (renderer != null && renderer.enabled) g.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", null);
         }
 
         public static void Run(float seconds, float deltaTime = 0.02f)

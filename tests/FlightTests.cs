@@ -237,10 +237,13 @@ public class FlightTests : Scene
         Assert.Equal(1, PlayerPrefs.GetInt("TutorialState"));
 
         tutorial.throttle.value = 0;
-        tutorial.fullThrottle = false;
         tutorial.SendMessage("OnTriggerEnter", Body("Wing", gsh.player));
+        Host.Frame();
         Assert.True(arrow.activeSelf);
         Assert.True(arrow.GetComponent<Animator>().GetBool("down"));
+        tutorial.throttle.value = 1;
+        Host.Run(0.1f);
+        Assert.False(arrow.activeSelf);
     }
 
     [Fact]

@@ -16,9 +16,15 @@ public class MotionTests : Scene
         Host.Run(0.5f);
         Assert.Equal("001", Shown());
         Host.Run(0.55f);
-        Assert.Equal("010", Shown());
+        Assert.Equal("100", Shown());
         Host.Run(0.5f);
-        Assert.Equal("001", Shown());
+        Assert.Equal("010", Shown());
+
+        var single = Make("Single");
+        Make("Page", parent: single);
+        single.AddComponent<ActiveDeactiveFbx>();
+        Host.Run(1.1f);
+        Assert.True(single.transform.GetChild(0).gameObject.activeSelf);
     }
 
     [Fact]
@@ -77,10 +83,11 @@ public class MotionTests : Scene
     {
         var rock = Make("Rock").AddComponent<ObjectvisibleInvisible>();
         var renderer = rock.gameObject.AddComponent<MeshRenderer>();
-        rock.SendMessage("OnBecameInvisible", null);
-        Assert.False(renderer.enabled);
-        rock.SendMessage("OnBecameVisible", null);
+        Host.Seen(rock.gameObject, false);
+        Assert.True(renderer.forceRenderingOff);
+        Host.Seen(rock.gameObject, true);
         Assert.True(renderer.enabled);
+        Assert.False(renderer.forceRenderingOff);
     }
 
     [Fact]

@@ -118,6 +118,7 @@ public class ParkingTests : Scene
     {
         var bus = Bus(false, false, true, reverse: true);
         Park(bus);
+        bus.SendMessage("OnTriggerStay", Body("TriggerForPlane"));
         Assert.False(bus.ParkingImage.enabled);
         Assert.Equal("Now take camper trailor to the Forest", bus.Notification_text.text);
         Assert.True(bus.Notification_text.enabled);

@@ -21,7 +21,7 @@ public class ActiveDeactiveFbx : MonoBehaviour {
 
 
 	/// <summary>
-	/// On reaching the last child it hides it and restarts at 1, so the loop never ends.
+	/// On reaching the last child it hides it and restarts at child 0, so the loop never ends.
 	/// </summary>
 	IEnumerator DelayInProcess()    // Loop the child objects with       respective time of delay
 	{
@@ -31,11 +31,11 @@ public class ActiveDeactiveFbx : MonoBehaviour {
 			if (i == (gameObject.transform.childCount))
 			{
 			 gameObject.transform.GetChild (i-1).transform.gameObject.SetActive (false);
-				i = 1;
+				i = 0;
 				yield return 0;
 			}
 				gameObject.transform.GetChild (i).transform.gameObject.SetActive (true);
-				gameObject.transform.GetChild (i-1).transform.gameObject.SetActive (false);
+				if (i > 0) gameObject.transform.GetChild (i-1).transform.gameObject.SetActive (false);
 		}
 	}
 }

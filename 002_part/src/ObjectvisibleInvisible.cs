@@ -12,13 +12,13 @@ public class ObjectvisibleInvisible : MonoBehaviour {
     {
         enabled = false;
         print("calllllll");
-        gameObject.GetComponent<MeshRenderer>().enabled = false;
+        gameObject.GetComponent<MeshRenderer>().forceRenderingOff = true;
     }
     void OnBecameVisible()
     {
         enabled = true;
         print("calllllll222");
-        gameObject.GetComponent<MeshRenderer>().enabled = true;
+        gameObject.GetComponent<MeshRenderer>().forceRenderingOff = false;
     }
     
 

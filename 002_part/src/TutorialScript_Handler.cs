@@ -36,7 +36,7 @@ public class TutorialScript_Handler : MonoBehaviour
 
 	void Update ()
 	{
-		//throttle bar full first time
+		//throttle bar full first time, and again after the down arrow shows
 		if(throttle.value == 1 && !fullThrottle)
 		{
 			fullThrottle = true;
@@ -74,15 +74,17 @@ public class TutorialScript_Handler : MonoBehaviour
 	void OnTriggerEnter (Collider col)
 	{
 		// Only objects whose root is tagged Player count, and only when the current level's config
-		// has Airplanemode set.
+		// has Airplanemode set. The trigger turns itself off, so its hints run once.
 		if(col.transform.root.CompareTag("Player") && Gameplay_Script_Handler.gsh.lbconfig[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].Airplanemode)
 		{
 			if(GetComponent<BoxCollider>().enabled)
 			{
+				GetComponent<BoxCollider>().enabled = false;
 				StartCoroutine(delayedTutorial2());
 			}
 			else if(GetComponent<SphereCollider>().enabled)
 			{
+				GetComponent<SphereCollider>().enabled = false;
 				StartCoroutine(delayedTutorial3());
 			}
 		}
@@ -105,6 +107,7 @@ public class TutorialScript_Handler : MonoBehaviour
 
 	IEnumerator delayedTutorial3()
 	{
+		fullThrottle = false;
 		throttle.gameObject.transform.GetChild(1).gameObject.SetActive(true);
 		throttle.gameObject.transform.GetChild(1).GetComponent<Animator>().SetBool("down",true);
 		yield return new WaitUntil(() => fullThrottle == true);
