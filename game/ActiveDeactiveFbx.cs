@@ -30,12 +30,12 @@ public class ActiveDeactiveFbx : MonoBehaviour {
 			yield return new WaitForSeconds(0.5f);
 			if (i == (gameObject.transform.childCount))
 			{
-			 gameObject.transform.GetChild (i-1).transform.gameObject.SetActive (false);
+			 gameObject.transform.GetChild (i-1).gameObject.SetActive (false);
 				i = 0;
 				yield return 0;
 			}
-				gameObject.transform.GetChild (i).transform.gameObject.SetActive (true);
-				if (i > 0) gameObject.transform.GetChild (i-1).transform.gameObject.SetActive (false);
+				gameObject.transform.GetChild (i).gameObject.SetActive (true);
+				if (i > 0) gameObject.transform.GetChild (i-1).gameObject.SetActive (false);
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class AirplaneCollisionForce_Detector : MonoBehaviour {
 	void OnCollisionEnter(Collision col)
 	{
 		// Any collider whose root object is tagged Environment counts as scenery.
-		if (col.transform.root.CompareTag ("Environment") && currentForceLimit > collisionForceLimit && (bool)gameObject) 
+		if (col.transform.root.CompareTag ("Environment") && currentForceLimit > collisionForceLimit && gameObject) 
 		{
 
 			planeCollided ();	

@@ -4,7 +4,7 @@ public class EnterInBus : MonoBehaviour
 {
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag == "EnterPoint")
+        if (other.tag == "EnterPoint")
         {
             // Removes this object 1.1 seconds after it reaches an EnterPoint collider.
             Destroy(gameObject, 1.1f);

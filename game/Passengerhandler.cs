@@ -98,7 +98,7 @@ public class Passengerhandler : MonoBehaviour {
         // Undoes the kinematic freeze set when parking finished.
         Gameplay_Script_Handler.gsh.playerbus.GetComponent<Rigidbody>().isKinematic = false;
         Gameplay_Script_Handler.gsh.show_all_game_play_buttons();
-        puh = FindObjectOfType<ParkingUIHandler>().GetComponent<ParkingUIHandler>();
+        puh = FindObjectOfType<ParkingUIHandler>();
         puh.Vehicle_Controls(true);
 
     }
@@ -121,7 +121,7 @@ public class Passengerhandler : MonoBehaviour {
 
     void Disablevehicle()
     {
-        puh = FindObjectOfType<ParkingUIHandler>().GetComponent<ParkingUIHandler>();
+        puh = FindObjectOfType<ParkingUIHandler>();
         puh.Vehicle_Controls(false);
     }
 

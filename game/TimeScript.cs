@@ -45,10 +45,10 @@ public class TimeScript : MonoBehaviour
 		if(mm_ss)
 		{
 			minutes = Mathf.Floor(TimerVal / 60);
-			seconds = (TimerVal) % 60;
+			seconds = TimerVal % 60;
 			if(!Stop)
 			{
-				TimerText.text = string.Format ("{0:00}:{1:00}", minutes, seconds).ToString ();
+				TimerText.text = string.Format ("{0:00}:{1:00}", minutes, seconds);
 			}
 		}
 		else

@@ -8,10 +8,6 @@ namespace Examples.Scenes.TouchpadCamera
 		public float RotationSpeed = 15;
 		public CnControls.Touchpad tpad;
 
-		public RotateCamera()
-		{
-		}
-
 		void Start ()
 		{
 			// Start overwrites any Inspector value, so the script always turns its own transform.
@@ -27,11 +23,11 @@ namespace Examples.Scenes.TouchpadCamera
 				this.OriginTransform.Rotate (Vector3.left, axisY * Time.deltaTime * this.RotationSpeed);
 				// Rotate about up then left is in local space, so a roll creeps in; zeroing z
 				// after both turns keeps the horizon level.
-				this.OriginTransform.transform.eulerAngles = new Vector3 (this.OriginTransform.transform.eulerAngles.x, this.OriginTransform.transform.eulerAngles.y, 0);
+				this.OriginTransform.eulerAngles = new Vector3 (this.OriginTransform.eulerAngles.x, this.OriginTransform.eulerAngles.y, 0);
 			} else {
 				// Idle spin is RotationSpeed degrees per second about world y, e.g. 15 per second,
 				// a full turn in 24 seconds.
-				this.OriginTransform.transform.eulerAngles = new Vector3 (this.OriginTransform.transform.eulerAngles.x, this.OriginTransform.transform.eulerAngles.y + 1 * Time.deltaTime * this.RotationSpeed, 0);
+				this.OriginTransform.eulerAngles = new Vector3 (this.OriginTransform.eulerAngles.x, this.OriginTransform.eulerAngles.y + Time.deltaTime * this.RotationSpeed, 0);
 			}
 		}
 	}
