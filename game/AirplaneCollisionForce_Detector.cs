@@ -37,9 +37,9 @@ public class AirplaneCollisionForce_Detector : MonoBehaviour {
 	void planeCollided()
 	{
 		Instantiate (explosionParticles, new Vector3 (transform.position.x, transform.position.y + 2, transform.position.z), transform.rotation);
-		for (int zz = 0; zz < toDisable_PlaneStuff.Length; zz++) 
+		for (int i = 0; i < toDisable_PlaneStuff.Length; i++) 
 		{
-			toDisable_PlaneStuff [zz].SetActive (false);
+			toDisable_PlaneStuff [i].SetActive (false);
 
 		}
 		Gameplay_Script_Handler.gsh.hide_all_game_play_buttons ();

@@ -191,14 +191,14 @@ public class ParkingHandler : MonoBehaviour {
         // Any number other than 1 or 2 spawns nothing, so a third stop creates no spot.
         if (parkin_no == 1)
         {
-            var k = Gameplay_Script_Handler.gsh.lbconfig[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].parkingpos1.transform;
-            Instantiate(Parking1, k.position, k.rotation);
+            var parkingPos = Gameplay_Script_Handler.gsh.lbconfig[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].parkingpos1.transform;
+            Instantiate(Parking1, parkingPos.position, parkingPos.rotation);
         }
 
         else if (parkin_no == 2)
         {
-            var k = Gameplay_Script_Handler.gsh.lbconfig[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].parkingpos2.transform;
-            Instantiate(Parking2, k.position, k.rotation);
+            var parkingPos = Gameplay_Script_Handler.gsh.lbconfig[Gameplay_Script_Handler.gsh.selectedLevel_Prefs].parkingpos2.transform;
+            Instantiate(Parking2, parkingPos.position, parkingPos.rotation);
         }
 
 

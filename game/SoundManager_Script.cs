@@ -49,19 +49,19 @@ public class SoundManager_Script : MonoBehaviour
 	/// <summary>
 	/// Sets the slider as well, so the UI shows the applied level.
 	/// </summary>
-	public void set_AudioListinerVolume(float temp)
+	public void set_AudioListinerVolume(float volume)
 	{
-		AudioListener.volume = temp;
-		volumeSilder.value = temp;
+		AudioListener.volume = volume;
+		volumeSilder.value = volume;
 	}
-	public void set_AudioListinerMusic(float temp)
+	public void set_AudioListinerMusic(float volume)
 	{
-		gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = temp;
-		musicSilder.value = temp;
+		gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = volume;
+		musicSilder.value = volume;
 	}
-	public void playMusic_Sound(AudioClip temp)
+	public void playMusic_Sound(AudioClip clip)
 	{
-		gameObject.transform.GetChild(0).GetComponent<AudioSource>().clip = temp;
+		gameObject.transform.GetChild(0).GetComponent<AudioSource>().clip = clip;
 		gameObject.transform.GetChild(0).GetComponent<AudioSource>().Play();
 	}
 	public void gp_Sound_Stop()
@@ -89,9 +89,9 @@ public class SoundManager_Script : MonoBehaviour
 		gameObject.transform.GetChild(2).GetComponent<AudioSource>().Play();
 		gameObject.transform.GetChild(2).GetComponent<AudioSource>().loop = false;
 	}
-	public void levelFail_Or_CompleteSound(AudioClip temp)
+	public void levelFail_Or_CompleteSound(AudioClip clip)
 	{
-		gameObject.transform.GetChild(3).GetComponent<AudioSource>().clip = temp;
+		gameObject.transform.GetChild(3).GetComponent<AudioSource>().clip = clip;
 		gameObject.transform.GetChild(3).GetComponent<AudioSource>().Play();
 	}
 	public void Stop_levelFail_Or_CompleteSound()

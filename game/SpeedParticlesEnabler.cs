@@ -20,8 +20,8 @@ public class SpeedParticlesEnabler : MonoBehaviour
 			particlesState(false);
 		}
 	}
-	void particlesState(bool temp)
+	void particlesState(bool state)
 	{
-		speedParticles.SetActive(temp);
+		speedParticles.SetActive(state);
 	}
 }
